@@ -120,7 +120,7 @@ namespace tsbInspect.Web.FrmtsbInspect_tsbInspect
             {
                 // The search criteria are stored first so the data source binds with the current
                 // filter.
-                DataFunc.SetSearchValue(this.SearchValue, this.pnlSearch, DefYear.ToString());
+                this.SearchValue = DataFunc.GetSearchValue(this.pnlSearch);
                 this.ODS_GridView.DataBind();
                 this.GridView1.DataBind();
             }
@@ -133,6 +133,7 @@ namespace tsbInspect.Web.FrmtsbInspect_tsbInspect
         protected void btnSearchClear_Click(object sender, EventArgs e)
         {
             DataFunc.ClearCtrlsData(this.pnlSearch.Controls, this.DefYear, this.UnitNo, this.Mod);
+            this.SearchValue = null;
         }
 
         protected void GridView1_RowDataBound(object sender, GridViewRowEventArgs e)
