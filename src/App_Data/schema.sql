@@ -1,4 +1,3 @@
--- The page's tables in SQLite, standing in for the system's database server.
 CREATE TABLE sysMenuBase (MenuID TEXT, SysNo INTEGER, Mod TEXT, PRIMARY KEY (MenuID, SysNo));
 CREATE TABLE codPlanCode (pcYear INTEGER, pcCode TEXT, pcName TEXT, PRIMARY KEY (pcYear, pcCode));
 CREATE TABLE codDepartName (dptNo TEXT PRIMARY KEY, dptName TEXT);

@@ -2,8 +2,8 @@ using System;
 
 namespace DBModel
 {
-    /// <summary>審查紀錄</summary>
-    public class tsbInspect
+    /// <summary>核定項目的鍵與預算欄位</summary>
+    public abstract class InspectItem
     {
         public int? tsbYear { get; set; }
         public int tsbApplyNo { get; set; }
@@ -21,6 +21,11 @@ namespace DBModel
         public string tsbBgtSourceCode { get; set; }
         public string tsbAccKind { get; set; }
         public string tsbBizCode { get; set; }
+    }
+
+    /// <summary>審查紀錄</summary>
+    public class tsbInspect : InspectItem
+    {
         public decimal? tsbMoney { get; set; }
         public decimal? tsbMoney1 { get; set; }
         public DateTime? tsbCreateDTime { get; set; }
@@ -33,24 +38,8 @@ namespace DBModel
     }
 
     /// <summary>核定項目</summary>
-    public class vw_InspectData
+    public class vw_InspectData : InspectItem
     {
-        public int? tsbYear { get; set; }
-        public int tsbApplyNo { get; set; }
-        public int tsbApplySeq { get; set; }
-        public int tsbDecideNo { get; set; }
-        public int? tsbDecideSeq { get; set; }
-        public string tsbBgtKind { get; set; }
-        public int? tsbBgtYear { get; set; }
-        public int? tsbBgtMonth { get; set; }
-        public string tsbPayeeNo { get; set; }
-        public string tsbPayeeName { get; set; }
-        public string tsbPlanCode { get; set; }
-        public int? tsbOutlayYear { get; set; }
-        public string tsbOutlayCode { get; set; }
-        public string tsbBgtSourceCode { get; set; }
-        public string tsbAccKind { get; set; }
-        public string tsbBizCode { get; set; }
         public string tsbApplyWordNum { get; set; }
         public string tsbWorkUnitNo { get; set; }
         public string tsbTrustSubsidyName { get; set; }

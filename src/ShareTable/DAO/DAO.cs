@@ -7,7 +7,7 @@ using DBModel;
 
 namespace ShareTable.DAO
 {
-    /// <summary>Each call opens its own connection; args are bound as @p0, @p1, …</summary>
+    /// <summary>Each call opens its own connection; args bind to @p0, @p1, …</summary>
     public abstract class BaseDAO : IDisposable
     {
         protected static SqliteConnection Open()
@@ -24,7 +24,6 @@ namespace ShareTable.DAO
             return cmd;
         }
 
-        /// <summary>Rows as models, columns matched to properties by name.</summary>
         protected static List<T> Query<T>(string sql, params object[] args) where T : new()
         {
             List<T> list = new List<T>();
@@ -49,7 +48,6 @@ namespace ShareTable.DAO
 
     public class sysMenuBaseDAO : BaseDAO
     {
-        /// <summary>The permission of the system number on the menu, or null.</summary>
         public string checkMenu(string menuId, short sysNo)
         {
             using (SqliteConnection cn = Open())
@@ -80,13 +78,12 @@ namespace ShareTable.DAO
 
     public class tsbInspectDAO : BaseDAO
     {
-        /// <summary>A grid row: an approved item.</summary>
         public class tsbInspectView : vw_InspectData { }
 
         const string Key = " WHERE tsbYear=@p0 AND tsbApplyNo=@p1 AND tsbApplySeq=@p2 AND tsbDecideNo=@p3 AND tsbDecideSeq=@p4";
         readonly List<DBModel.tsbInspect> tracked = new List<DBModel.tsbInspect>(), adds = new List<DBModel.tsbInspect>(), dels = new List<DBModel.tsbInspect>();
 
-        /// <summary>The stored review, or null; Save writes it back with the changes made to it.</summary>
+        /// <summary>The stored review, or null; Save writes it back as changed.</summary>
         public DBModel.tsbInspect getData(int year, int applyNo, int applySeq, int decideNo, int decideSeq)
         {
             DBModel.tsbInspect obj = Query<DBModel.tsbInspect>("SELECT * FROM tsbInspect" + Key, year, applyNo, applySeq, decideNo, decideSeq).FirstOrDefault();
@@ -94,7 +91,6 @@ namespace ShareTable.DAO
             return obj;
         }
 
-        /// <summary>The approved item, or null.</summary>
         public vw_InspectData get_Data(int year, int applyNo, int applySeq, int decideNo, int decideSeq)
         {
             return Query<vw_InspectData>("SELECT * FROM vw_InspectData" + Key, year, applyNo, applySeq, decideNo, decideSeq).FirstOrDefault();
@@ -104,7 +100,7 @@ namespace ShareTable.DAO
 
         public void Del(DBModel.tsbInspect obj) { dels.Add(obj); }
 
-        /// <summary>Writes the queued adds and deletes and the remembered reviews in one transaction.</summary>
+        /// <summary>Writes the adds, deletes and remembered reviews in one transaction.</summary>
         public void Save()
         {
             var ps = typeof(DBModel.tsbInspect).GetProperties();
@@ -121,14 +117,14 @@ namespace ShareTable.DAO
             tracked.Clear(); adds.Clear(); dels.Clear();
         }
 
-        /// <summary>The grid's rows: approved items that match the saved search criteria (keyed by the search controls' IDs).</summary>
+        /// <summary>The grid's rows: approved items matching the criteria, keyed by control ID.</summary>
         public List<tsbInspectView> getList(Dictionary<string, string> SearchValue)
         {
             Func<string, string> v = k => SearchValue != null && SearchValue.TryGetValue(k, out string s) ? s ?? "" : "";
             return Query<tsbInspectView>("SELECT v.* FROM vw_InspectData v LEFT JOIN tsbInspect i USING (tsbYear, tsbApplyNo, tsbApplySeq, tsbDecideNo, tsbDecideSeq)"
                 + " WHERE (@p0='' OR v.tsbApplyWordNum LIKE '%'||@p0||'%') AND (@p1='' OR v.tsbWorkUnitNo=@p1) AND (@p2='' OR v.tsbPlanCode=@p2)"
                 + " AND (@p3='' OR ifnull(i.tsbAuditFlag,'N')=@p3) AND (@p4='' OR v.tsbTrustSubsidyName LIKE '%'||@p4||'%')"
-                + " ORDER BY tsbYear, tsbApplyNo, tsbApplySeq, tsbDecideNo, tsbDecideSeq",
+                + " ORDER BY 1, 2, 3, 4, 5",
                 v("txttsbApplyWordNum"), v("ddltsbWorkUnitNo"), v("ddltsbPlanCode"), v("ddlStatus"), v("txttsbTrustSubsidyName"));
         }
     }
