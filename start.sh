@@ -14,7 +14,7 @@ rm -f $T/fcgi.sock
 nohup fastcgi-mono-server4 /applications=/:$PWD /socket=unix:$T/fcgi.sock > $T/mono.log 2>&1 &
 cat > $T/nginx.conf <<CONF
 user root; pid $T/nginx.pid; error_log $T/error.log; events {}
-http { access_log off; server { listen 127.0.0.1:$P; root $PWD;
+http { access_log off; charset utf-8; server { listen 127.0.0.1:$P; root $PWD;
   location ~ ^/(bin|obj|App_Data)/ { return 404; } location / {
   include /etc/nginx/fastcgi_params; fastcgi_param PATH_INFO ""; fastcgi_pass unix:$T/fcgi.sock;
   fastcgi_param SCRIPT_FILENAME \$document_root\$fastcgi_script_name; } } }
