@@ -51,15 +51,15 @@ namespace ShareFunc
         public static void SetSearchValue(Dictionary<string, string> values, Control panel, string defYear)
         {
             foreach (Control c in panel.Controls)
-                if (c is IEditableTextControl && values.TryGetValue(c.ID, out string v)) ((IEditableTextControl)c).Text = v;
+                if (c is IEditableTextControl t && values.TryGetValue(c.ID, out string v)) t.Text = v;
         }
 
         /// <summary>Empties text boxes and sets lists back to their first item.</summary>
         public static void ClearCtrlsData(ControlCollection controls, int defYear, string unitNo, string mod)
         {
             foreach (Control c in controls)
-                if (c is TextBox) ((TextBox)c).Text = "";
-                else if (c is ListControl && ((ListControl)c).Items.Count > 0) ((ListControl)c).SelectedIndex = 0;
+                if (c is TextBox t) t.Text = "";
+                else if (c is ListControl l && l.Items.Count > 0) l.SelectedIndex = 0;
         }
     }
 
