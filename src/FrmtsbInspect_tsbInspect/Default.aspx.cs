@@ -72,9 +72,9 @@ namespace tsbInspect.Web.FrmtsbInspect_tsbInspect
             // query string and the user's system number in session.
             string menuId = Request.QueryString["MenuID"];
             short sysNo = DBConver.ToShort(Session["default_UserSysNo"]);
-            using (sysMenuBaseDAO sysMenuBao = new sysMenuBaseDAO())
+            using (sysMenuBaseDAO sysMenuDao = new sysMenuBaseDAO())
             {
-                this.Mod = sysMenuBao.checkMenu(menuId, sysNo);
+                this.Mod = sysMenuDao.checkMenu(menuId, sysNo);
             }
 
             // An empty result means no access; Response.End stops the request before any data is
